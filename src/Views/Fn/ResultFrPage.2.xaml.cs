@@ -8,25 +8,19 @@ using PHCalculatrice.Services.Email;
 using Newtonsoft.Json;
 using GalroNor.Models;
 using System.Net.Http;
-using PHCalculatriceService.DBModels;
 using SQLite;
 using GalroNor.Data;
 using GalroNor.Views.Fn;
-using PHCalculatrice.Vistas.Log;
 using System.Net.NetworkInformation;
-using GalroNor.Views.Inicias;
 
 namespace GalroNor.Views.Fn
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ResultFrPage : ContentPage
     {
         public String UserName1;
         public String PassWs1;
         public int idUser;
-        ListTB Listtbs = new ListTB();
 
-        List<Currency> listCurr;
         double calCdn, calUsd, calEuro;
         double italCdn, italUsd, italEuro;
         double pasCdn, pasUsd, pasEuro;
@@ -46,16 +40,6 @@ namespace GalroNor.Views.Fn
         private Label lblpHCalc5;
         private Label lblResult5;
 
-
-        public ResultFrPage()
-        {
-
-
-
-            InitializeComponent();
-            loaddatasql();
-
-        }
 
         /// <summary>
         /// Builds the page in code. Row 0 holds the currency buttons, row 1 the header, rows 2 to 6
@@ -321,76 +305,6 @@ namespace GalroNor.Views.Fn
         }
 
 
-        void loaddatasql()
-        {
-
-            var connection = DependencyService.Get<ISQLite>().GetConnection();
-            // CreateTable only creates the table when it is missing, so the read below also works
-            // on first run.
-            connection.CreateTable<ListTB>();
-            var rows = connection.Table<ListTB>().ToList();
-            var count = rows.Count;
-
-        }
-
-
-        bool isSqlCount()
-        {
-
-            var connection = DependencyService.Get<ISQLite>().GetConnection();
-            connection.CreateTable<ListTB>();
-            var rows = connection.Table<ListTB>().ToList();
-            var count = rows.Count;
-            return count > 0;
-        }
-
-        public bool IsSqlData(List<Currency> listCurr)
-        {
-            var connection = DependencyService.Get<ISQLite>().GetConnection();
-            connection.CreateTable<ListTB>();
-            var rows = connection.Table<ListTB>().ToList();
-            var count = rows.Count;
-
-            // Reads only the first row, so the table needs at least one row; on an empty table the
-            // index throws.
-            var dataSqlPrice = rows[0].HistoryPrice;
-            var dnPrice = ResultPage.SurroundPrice(listCurr);
-            return dataSqlPrice == dnPrice;
-        }
-
-        string useSqliteData()
-        {
-            var connection = DependencyService.Get<ISQLite>().GetConnection();
-            connection.CreateTable<ListTB>();
-            var rows = connection.Table<ListTB>().ToList();
-            var count = rows.Count;
-
-            // Needs at least one stored row, the same as IsSqlData.
-            var dataSqlPrice = rows[0].HistoryPrice;
-            return dataSqlPrice;
-        }
-
-        public void okSQLiteData(string sqlidata)
-        {
-            var connection = DependencyService.Get<ISQLite>().GetConnection();
-            connection.CreateTable<ListTB>();
-            // Clears the stored rows before the new one is inserted, which keeps only the latest
-            // price in the history.
-            connection.DeleteAll(new ListTB { Id = 1 });
-            connection.CreateTable<ListTB>();
-            Listtbs = new ListTB
-            {
-                //create time and Date
-
-                TimeNow = string.Format("{0:F}", DateTime.Now),
-                DateDB = DateTime.Now.Date,
-                SummaryText = "",
-                HistoryPrice = sqlidata
-            };
-            connection.Insert(Listtbs);
-
-        }
-
         public void Ok()
         {
 
@@ -403,26 +317,6 @@ namespace GalroNor.Views.Fn
 
         }
 
-        bool checkLastUpdate()
-        {
-
-            var connection = DependencyService.Get<ISQLite>().GetConnection();
-            connection.CreateTable<ListTB>();
-            // On an empty table this returns null, and reading TimeNow on the next line then
-            // throws. The method returns true whatever is stored.
-            var rows = connection.Table<ListTB>().LastOrDefault();
-            var lastUpdate = rows.TimeNow;
-            return true;
-        }
-
-        void OnCancel_Clicked(object sender, EventArgs e)
-        {
-            
-
-
-
-
-        }
         protected override bool OnBackButtonPressed()
         {
             // Returning true consumes the hardware back button, so the user cannot leave this page
