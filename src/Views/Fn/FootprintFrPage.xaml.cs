@@ -14,9 +14,9 @@ namespace GalroNor.Views.Fn
     {
 
         Groups group;
-        SolviLor solviLor;
+        PHCalc solviLor;
         Reponse rep;
-        public List<SolviLor> listPhCalcs;
+        public List<PHCalc> listPhCalcs;
 
         public FootprintFrPage()
         {
@@ -28,7 +28,7 @@ namespace GalroNor.Views.Fn
         {
              group = await App.CalculatriceDatabase.GetGroupAsync(2);
             question.Text = group.GroupQuestionFr;
-            listPhCalcs = App.CalculatriceDatabase.GetSolviLor(2);
+            listPhCalcs = App.CalculatriceDatabase.GetPHCalc(2);
             // Sorting by ID keeps the options in the same order on every visit.
             listPhCalcs = listPhCalcs.OrderBy(q => q.ID).ToList();             
             listView.ItemsSource = listPhCalcs;
@@ -99,7 +99,7 @@ namespace GalroNor.Views.Fn
 
         void listView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            solviLor = e.SelectedItem as SolviLor;
+            solviLor = e.SelectedItem as PHCalc;
         }
 
         async void OnBack_Clicked(object sender, System.EventArgs e)
