@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 namespace GalroNor.Views.En.Info
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[XamlFilePath("C:\\GalroNor\\GalroNorVer39\\GalroNor\\GalroNor\\Views\\En\\Info\\InfoPage.xaml")]
 	public partial class InfoPage : ContentPage
 	{
 		/// <summary>
