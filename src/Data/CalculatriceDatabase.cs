@@ -49,7 +49,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Type de maison",
                 GroupQuestionEn = "What type of home are you considering? (choose one)",
                 GroupQuestionFr = "Quel type de maison préférez-vous? (Faites un choix seulement)"
-            });
+            }).Wait();
 
 
             database.InsertAsync(new Groups()
@@ -59,7 +59,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Empattement",
                 GroupQuestionEn = "What type of footprint will your new home have? (choose one)",
                 GroupQuestionFr = "Quel sera l'empattement de votre nouvelle maison? (Faites un choix seulement)",
-            });
+            }).Wait();
 
             database.InsertAsync(new Groups()
             {
@@ -68,7 +68,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Fondation",
                 GroupQuestionEn = "Will the basement have a walkout?",
                 GroupQuestionFr = "Est-ce que le sous-sol requiert un design avec un débrayage (sorties aux sous-sol)?",
-            });
+            }).Wait();
 
             database.InsertAsync(new Groups()
             {
@@ -77,7 +77,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Garage",
                 GroupQuestionEn = "Will your house have a garage? (choose one if a garage will be included)",
                 GroupQuestionFr = "Votre maison aura-t-elle un garage? (Faites un choix seulement)"
-            });
+            }).Wait();
 
             database.InsertAsync(new Groups()
             {
@@ -86,7 +86,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Les Finitions",
                 GroupQuestionEn = "Tell us about your preference for how you will finish your home (choose one)",
                 GroupQuestionFr = "Comment prévoyez-vous l’intérieur de votre maison? "
-            });
+            }).Wait();
 
             database.InsertAsync(new Groups()
             {
@@ -95,7 +95,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Les Finitions",
                 GroupQuestionEn = "Will the basement be finished?",
                 GroupQuestionFr = "Le sous-sol sera-t-il aménagé? "
-            });
+            }).Wait();
 
             database.InsertAsync(new Groups()
             {
@@ -104,7 +104,7 @@ namespace GalroNor.Data
                 GroupNameFr = "À propos de votre terrain",
                 GroupQuestionEn = "Will you require a well and septic system?",
                 GroupQuestionFr = "Aurez-vous besoin d'un puits et une fosse septique?"
-            });
+            }).Wait();
 
             database.InsertAsync(new Groups()
             {
@@ -113,7 +113,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Pieds carrés",
                 GroupQuestionEn = "How many square feet of living space, excluding the basement and garage?",
                 GroupQuestionFr = "Combien de pieds carrés votre nouvelle maison aura t’elle, excluant le garage et le sous-sol?"
-            });
+            }).Wait();
 
             // Group 9 asks for floor area in square meters, while group 8 asks in square feet.
             database.InsertAsync(new Groups()
@@ -123,7 +123,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Mètres carrés",
                 GroupQuestionEn = "How many square meters of living space, excluding the basement and garage?",
                 GroupQuestionFr = "Combien de mètres carrés votre nouvelle maison aura t’elle, excluant le garage et le sous-sol?"
-            });
+            }).Wait();
 
             // Group 10 holds no choices. Its options are result labels whose amounts are all 0.
             database.InsertAsync(new Groups()
@@ -133,7 +133,7 @@ namespace GalroNor.Data
                 GroupNameFr = "Résultats",
                 GroupQuestionEn = "Estimated cost to build your home: ",
                 GroupQuestionFr = "Coût estimé pour construire votre maison:"
-            });
+            }).Wait();
 
             // Rate 1 is named as a rate per thousand.
             database.InsertAsync(new Rates()
@@ -141,7 +141,7 @@ namespace GalroNor.Data
                 ID = 1,
                 Name = "Rate per thousand",
                 Rate = 5
-            });
+            }).Wait();
 
             // Rate 2 is named as the premium for equivalent conventional construction.
             database.InsertAsync(new Rates()
@@ -149,37 +149,37 @@ namespace GalroNor.Data
                 ID = 2,
                 Name = "Premium for an equivalent non-Brightfield home construction",
                 Rate = 25
-            });
+            }).Wait();
             // Options in the same GroupID are alternatives for one question. Amounts are kept as
             // given. Some groups mix values such as 225 with others such as 25000, and group 5
             // includes a 15.
-            database.InsertAsync(new PHCalc() { ID = 1, GroupID = 1, OptionEn = "Conventional Home", OptionFr = "Maison conventionnelle", Montant = 200 });
-            database.InsertAsync(new PHCalc() { ID = 2, GroupID = 1, OptionEn = "Engineered Log Home (square logs)", OptionFr = "Pièce sur pièce", Montant = 225 });
-            database.InsertAsync(new PHCalc() { ID = 3, GroupID = 1, OptionEn = "Timber Frame Home", OptionFr = "Maison en poutre et poteau", Montant = 325 });
-            database.InsertAsync(new PHCalc() { ID = 4, GroupID = 1, OptionEn = "Conventional-Timber Frame Hybrid Home", OptionFr = "Poutre et poteau hybride", Montant = 225 });
-            database.InsertAsync(new PHCalc() { ID = 5, GroupID = 2, OptionEn = "Bungalow", OptionFr = "Plain-pied", Montant = 15 });
-            database.InsertAsync(new PHCalc() { ID = 6, GroupID = 2, OptionEn = "Two-storey", OptionFr = "Deux étages", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 7, GroupID = 3, OptionEn = "Yes", OptionFr = "Oui", Montant = 15000 });
-            database.InsertAsync(new PHCalc() { ID = 8, GroupID = 3, OptionEn = "No", OptionFr = "Non", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 9, GroupID = 4, OptionEn = "Single bay garage attached to house", OptionFr = "Garage à baie unique, attenant à la maison", Montant = 25000 });
-            database.InsertAsync(new PHCalc() { ID = 10, GroupID = 4, OptionEn = "Double bay garage attached to house", OptionFr = "Garage à 2 baies, attenant à la maison", Montant = 35000 });
-            database.InsertAsync(new PHCalc() { ID = 11, GroupID = 4, OptionEn = "Single-bay detached garage (separate structure)", OptionFr = "Garage à baie unique, détaché (structure distincte)", Montant = 45000 });
-            database.InsertAsync(new PHCalc() { ID = 12, GroupID = 4, OptionEn = "Two-bay detached garage (separate structure)", OptionFr = "Garage à 2 baies, détaché (structure distincte)", Montant = 55000 });
-            database.InsertAsync(new PHCalc() { ID = 13, GroupID = 5, OptionEn = "It will have standard quality finishes", OptionFr = "Finitions de qualité standard", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 14, GroupID = 5, OptionEn = "It will have premium finishes (e.g., plumbing, electrical, flooring, doors, trim)", OptionFr = "Finitions de haute gamme (plomberie, électricité, planchers, portes, moulures)", Montant = 15 });
-            database.InsertAsync(new PHCalc() { ID = 15, GroupID = 6, OptionEn = "Yes", OptionFr = "Oui", Montant = 30000 });
-            database.InsertAsync(new PHCalc() { ID = 16, GroupID = 6, OptionEn = "No", OptionFr = "Non", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 17, GroupID = 7, OptionEn = "Yes", OptionFr = "Oui", Montant = 0 });
+            database.InsertAsync(new PHCalc() { ID = 1, GroupID = 1, OptionEn = "Conventional Home", OptionFr = "Maison conventionnelle", Montant = 200 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 2, GroupID = 1, OptionEn = "Engineered Log Home (square logs)", OptionFr = "Pièce sur pièce", Montant = 225 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 3, GroupID = 1, OptionEn = "Timber Frame Home", OptionFr = "Maison en poutre et poteau", Montant = 325 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 4, GroupID = 1, OptionEn = "Conventional-Timber Frame Hybrid Home", OptionFr = "Poutre et poteau hybride", Montant = 225 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 5, GroupID = 2, OptionEn = "Bungalow", OptionFr = "Plain-pied", Montant = 15 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 6, GroupID = 2, OptionEn = "Two-storey", OptionFr = "Deux étages", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 7, GroupID = 3, OptionEn = "Yes", OptionFr = "Oui", Montant = 15000 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 8, GroupID = 3, OptionEn = "No", OptionFr = "Non", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 9, GroupID = 4, OptionEn = "Single bay garage attached to house", OptionFr = "Garage à baie unique, attenant à la maison", Montant = 25000 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 10, GroupID = 4, OptionEn = "Double bay garage attached to house", OptionFr = "Garage à 2 baies, attenant à la maison", Montant = 35000 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 11, GroupID = 4, OptionEn = "Single-bay detached garage (separate structure)", OptionFr = "Garage à baie unique, détaché (structure distincte)", Montant = 45000 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 12, GroupID = 4, OptionEn = "Two-bay detached garage (separate structure)", OptionFr = "Garage à 2 baies, détaché (structure distincte)", Montant = 55000 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 13, GroupID = 5, OptionEn = "It will have standard quality finishes", OptionFr = "Finitions de qualité standard", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 14, GroupID = 5, OptionEn = "It will have premium finishes (e.g., plumbing, electrical, flooring, doors, trim)", OptionFr = "Finitions de haute gamme (plomberie, électricité, planchers, portes, moulures)", Montant = 15 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 15, GroupID = 6, OptionEn = "Yes", OptionFr = "Oui", Montant = 30000 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 16, GroupID = 6, OptionEn = "No", OptionFr = "Non", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 17, GroupID = 7, OptionEn = "Yes", OptionFr = "Oui", Montant = 0 }).Wait();
             // Answering No here carries a negative amount of -18500, while Yes carries 0.
-            database.InsertAsync(new PHCalc() { ID = 18, GroupID = 7, OptionEn = "No", OptionFr = "Non", Montant = -18500 });
+            database.InsertAsync(new PHCalc() { ID = 18, GroupID = 7, OptionEn = "No", OptionFr = "Non", Montant = -18500 }).Wait();
             // Result rows act only as labels. Their zero amounts are meant to be replaced by
             // computed values.
-            database.InsertAsync(new PHCalc() { ID = 19, GroupID = 10, OptionEn = "Cost to build Home, excluding cost of land", OptionFr = "Coût pour construire la maison, hors du coût du terrain", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 20, GroupID = 10, OptionEn = "Cost per square meter of living space, excluding garage", OptionFr = "Coût au mètre carré de surface habitable, hors le garage", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 21, GroupID = 10, OptionEn = "Cost per square foot of living space, excluding garage", OptionFr = "Coût au pied carré de surface habitable, hors le garage", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 22, GroupID = 10, OptionEn = "Sample monthly mortgage cost, 25 years at 3.5%, 25% down", OptionFr = "Coût mensuel de l'hypothèque, 25 ans à 3,5%, dépôt de 25% - approximatif", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 23, GroupID = 10, OptionEn = "Cost of building using conventional contracting and materials", OptionFr = "Coût de la construction à l'aide de contrats conventionnels et matériaux", Montant = 0 });
-            database.InsertAsync(new PHCalc() { ID = 24, GroupID = 10, OptionEn = "Your estimated savings when you build with Brightfield", OptionFr = "Vos économies estimées lorsque vous construisez avec Brightfield", Montant = 0 });
+            database.InsertAsync(new PHCalc() { ID = 19, GroupID = 10, OptionEn = "Cost to build Home, excluding cost of land", OptionFr = "Coût pour construire la maison, hors du coût du terrain", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 20, GroupID = 10, OptionEn = "Cost per square meter of living space, excluding garage", OptionFr = "Coût au mètre carré de surface habitable, hors le garage", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 21, GroupID = 10, OptionEn = "Cost per square foot of living space, excluding garage", OptionFr = "Coût au pied carré de surface habitable, hors le garage", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 22, GroupID = 10, OptionEn = "Sample monthly mortgage cost, 25 years at 3.5%, 25% down", OptionFr = "Coût mensuel de l'hypothèque, 25 ans à 3,5%, dépôt de 25% - approximatif", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 23, GroupID = 10, OptionEn = "Cost of building using conventional contracting and materials", OptionFr = "Coût de la construction à l'aide de contrats conventionnels et matériaux", Montant = 0 }).Wait();
+            database.InsertAsync(new PHCalc() { ID = 24, GroupID = 10, OptionEn = "Your estimated savings when you build with Brightfield", OptionFr = "Vos économies estimées lorsque vous construisez avec Brightfield", Montant = 0 }).Wait();
 
         }
 
