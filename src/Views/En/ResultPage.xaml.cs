@@ -96,10 +96,9 @@ namespace GalroNor.Views.En
             // summing to 150, 2000 ft², flat amounts summing to 40000 and a factor of 1, the total
             // is 150*2000 + 40000 = 340000.
             result1 = ((hometype + footprint + finishedoptions) * area * currencyValue) +	((foundation + garage + basement + aboutland) * currencyValue);
-            // Cost per square foot without the garage amount. For example, (340000 - 20000) / 2000
-            // = 160. Dividing by area means this stays per square foot even when the user entered
-            // meters.
-            result2 = (result1 - (garage * currencyValue)) / area;
+            // Cost per unit of the area the user entered (square foot or square meter, as the label
+            // names it) without the garage amount. For example, (340000 - 20000) / 2000 = 160.
+            result2 = (result1 - (garage * currencyValue)) / App.Area;
             // Yearly insurance: 75% of the total cost, in thousands, times the per-thousand rate.
             // For example, 340000 * 0.75 / 1000 = 255 thousands; at a rate of 4 this gives 1020.
             result3 = (((result1 - result1 * .25) / 1000) * ratesPerThousand.Rate);

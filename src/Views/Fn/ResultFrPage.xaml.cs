@@ -97,8 +97,9 @@ namespace GalroNor.Views.Fn
             result1 = (hometype + footprint + finishedoptions) * area * currencyValue + (foundation + garage + basement + aboutland) * currencyValue;
             
             // The garage amount is taken out before dividing, so the per-area cost covers the
-            // house only. For example, (400000 - 20000) / 2000 = 190.
-            result2 = (result1 - garage * currencyValue) / area;//Question 2
+            // house only. It is per unit of the area the user entered, square foot or square
+            // meter, as the label names it. For example, (400000 - 20000) / 2000 = 190.
+            result2 = (result1 - garage * currencyValue) / App.Area;//Question 2
             // Tax is charged per thousand on 75% of the build cost. For example, result1 = 400000
             // gives 300000 / 1000 * rate 5 = 1500.
             result3 = (result1 - result1 * 0.25) / 1000 * ratesPerThousand.Rate;//Question 3
