@@ -61,13 +61,13 @@ namespace GalroNor.Views.En
             {
                 reponse = new Reponse { Id = 4, GroupQuestion = group.GroupNameEn, Question = group.GroupQuestionEn, AnswerSelected = pHCalc, Montant = pHCalc.Montant };
             }
-            // An existing entry keeps its old Montant: only the labels and AnswerSelected are
-            // overwritten, so the amount stays whatever was stored when the entry was first added.
+            // An existing entry is updated in place, so coming back never adds a second answer.
             if (App.ListReponse.Exists(r => r.Id == 4))
             {
                 App.ListReponse.SingleOrDefault(r => r.Id == 4).GroupQuestion = group.GroupNameEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 4).Question = group.GroupQuestionEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 4).AnswerSelected = (listView.SelectedItem == null) ? phCalc : pHCalc;
+                App.ListReponse.SingleOrDefault(r => r.Id == 4).Montant = reponse.Montant;
             }
             else
             {

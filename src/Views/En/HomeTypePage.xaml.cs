@@ -55,12 +55,13 @@ namespace GalroNor.Views.En
                 Montant = pHCalc.Montant
             };
             // Id 1 marks this step's answer in the shared list; reusing the entry keeps one answer
-            // per step when the user comes back, though Montant is not refreshed here.
+            // per step when the user comes back.
             if(App.ListReponse.Exists(r => r.Id == 1))
             {
                 App.ListReponse.SingleOrDefault(r => r.Id == 1).GroupQuestion = group.GroupNameEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 1).Question = group.GroupQuestionEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 1).AnswerSelected = pHCalc;
+                App.ListReponse.SingleOrDefault(r => r.Id == 1).Montant = pHCalc.Montant;
             }
             else
             {

@@ -66,9 +66,8 @@ namespace GalroNor.Views.Fn
             {
                 App.ListReponse.SingleOrDefault(r => r.Id == 7).GroupQuestion = group.GroupNameFr;
                 App.ListReponse.SingleOrDefault(r => r.Id == 7).Question = group.GroupQuestionFr;
-                // Montant is not refreshed here, so an updated answer keeps the amount from the
-                // first selection.
                 App.ListReponse.SingleOrDefault(r => r.Id == 7).AnswerSelected = pHCalc;
+                App.ListReponse.SingleOrDefault(r => r.Id == 7).Montant = pHCalc.Montant;
             }
             else
             {

@@ -55,13 +55,13 @@ namespace GalroNor.Views.Fn
             };
 
             // One answer per question: revisiting this page overwrites the stored entry instead of
-            // adding a second one. Montant is not refreshed here, so it keeps the first choice's
-            // amount.
+            // adding a second one.
             if (App.ListReponse.Exists(r => r.Id == 3))
             {
                 App.ListReponse.SingleOrDefault(r => r.Id == 3).GroupQuestion = group.GroupNameFr;
                 App.ListReponse.SingleOrDefault(r => r.Id == 3).Question = group.GroupQuestionFr;
                 App.ListReponse.SingleOrDefault(r => r.Id == 3).AnswerSelected = pHCalc;
+                App.ListReponse.SingleOrDefault(r => r.Id == 3).Montant = pHCalc.Montant;
             }
             else //if not exist
             {

@@ -54,9 +54,8 @@ namespace GalroNor.Views.Fn
 				if (App.ListReponse.Exists (r => r.Id == 4)) {
 					App.ListReponse.SingleOrDefault (r => r.Id == 4).GroupQuestion = this.group.GroupNameFr;
 					App.ListReponse.SingleOrDefault (r => r.Id == 4).Question = this.group.GroupQuestionFr;
-					// Only the option is replaced on an existing entry, not its Montant, so the
-					// stored amount stays at the value from the first visit.
 					App.ListReponse.SingleOrDefault (r => r.Id == 4).AnswerSelected = phCalc;
+					App.ListReponse.SingleOrDefault (r => r.Id == 4).Montant = phCalc.Montant;
 				} else {
 					App.ListReponse.Add (rep);
 				}
@@ -72,6 +71,7 @@ namespace GalroNor.Views.Fn
 					App.ListReponse.SingleOrDefault (r => r.Id == 4).GroupQuestion = this.group.GroupNameFr;
 					App.ListReponse.SingleOrDefault (r => r.Id == 4).Question = this.group.GroupQuestionFr;
 					App.ListReponse.SingleOrDefault (r => r.Id == 4).AnswerSelected = pHCalc;
+					App.ListReponse.SingleOrDefault (r => r.Id == 4).Montant = pHCalc.Montant;
 				} else {
 					App.ListReponse.Add (rep);
 				}

@@ -62,12 +62,13 @@ namespace GalroNor.Views.Fn
             };
 
             // Only one answer with Id 1 is kept; a repeat visit overwrites it instead of adding a
-            // duplicate. This branch leaves Montant unchanged.
+            // duplicate.
             if (App.ListReponse.Exists(r => r.Id == 1))
             {
                 App.ListReponse.SingleOrDefault(r => r.Id == 1).GroupQuestion = group.GroupNameFr;
                 App.ListReponse.SingleOrDefault(r => r.Id == 1).Question = group.GroupQuestionFr;
                 App.ListReponse.SingleOrDefault(r => r.Id == 1).AnswerSelected = pHCalc;
+                App.ListReponse.SingleOrDefault(r => r.Id == 1).Montant = pHCalc.Montant;
             }
 
 
