@@ -74,13 +74,21 @@ namespace PHCalculatrice.Tests
             Assert.Contains("> 10\n[alert] Alert: Please enter a valid email!\n", transcript);
             Assert.Equal("", mails.ToString());
 
-            transcript = Use(EnglishEstimate.Concat(new[] { "6", "2 Jo Tremblay", "4 jo@example.com", "5 Canada", "6 Ontario", "7 Ottawa", "10" }).ToArray());
+            var confirm = new[] { "6", "2 Jo Tremblay", "4 jo@example.com", "5 Canada", "6 Ontario", "7 Ottawa", "10" };
+            transcript = Use(EnglishEstimate.Concat(confirm).ToArray());
             Assert.Contains("[alert] Confirmation: Email was sent successfully\n", transcript);
             var mail = mails.ToString();
             Assert.Single(Regex.Matches(mail, @"\[mail\] from"));
             Assert.StartsWith("[mail] from: \"Jo Tremblay\" <jo@example.com>\n[mail] to: info@builder.example\n[mail] subject: Confirm Price\n", mail);
             Assert.Contains("City: Ottawa\n", mail);
             Assert.Contains("Cost to build Home, excluding cost of land\n$ 555,000\n", mail);
+
+            // Confirming again from the result page sends the same message, with one contact block.
+            Use(EnglishEstimate.Concat(confirm).Concat(confirm).ToArray());
+            Assert.Equal(3, Regex.Matches(mails.ToString(), "City: Ottawa").Count);
+            var confirmFr = new[] { "6", "2 Marie Roy", "4 marie@example.com", "5 Canada", "6 Quebec", "7 Gatineau", "10" };
+            Use(FrenchEstimate.Concat(confirmFr).Concat(confirmFr).ToArray());
+            Assert.Equal(2, Regex.Matches(mails.ToString(), "Ville: Gatineau").Count);
         }
 
         [Fact]

@@ -41,33 +41,29 @@ namespace GalroNor.Views.En
                 } else {
                     if (!string.IsNullOrWhiteSpace (name.Text) & isMatch && !string.IsNullOrWhiteSpace (country.Text) && !string.IsNullOrWhiteSpace (province.Text) && !string.IsNullOrWhiteSpace (city.Text)) {
 
-                        // Copy the stored estimate before clearing the shared App.stringBuilder,
-                        // so the contact block goes first and the estimate is appended after it.
+                        // The contact block goes first and the stored estimate after it. The
+                        // message is built apart, so App.stringBuilder keeps the estimate alone
+                        // and pressing Send again, or coming back, builds the same message.
                         var st = new StringBuilder ();
-                        st.AppendLine (App.stringBuilder.ToString ());
-                        // From here App.stringBuilder holds the contact details, message and
-                        // estimate, and it stays that way even if sending fails, so pressing Send
-                        // again adds another contact block ahead of the whole previous text.
-                        App.stringBuilder.Clear ();
-                        App.stringBuilder.AppendLine ();
-                        App.stringBuilder.AppendLine ("Telephone number: " + Phone.Text);
-                        App.stringBuilder.AppendLine ("Country: " + country.Text);
-                        App.stringBuilder.AppendLine ("Province/State: " + province.Text);
-                        App.stringBuilder.AppendLine ("City: " + city.Text);
+                        st.AppendLine ();
+                        st.AppendLine ("Telephone number: " + Phone.Text);
+                        st.AppendLine ("Country: " + country.Text);
+                        st.AppendLine ("Province/State: " + province.Text);
+                        st.AppendLine ("City: " + city.Text);
                         // An empty region is written as "Not available", but an empty phone or
                         // message is written as blank.
-                        App.stringBuilder.AppendLine ("Région: " + (string.IsNullOrEmpty (region.Text) ? "Not available" : region.Text));
-                        App.stringBuilder.AppendLine ();
-                        App.stringBuilder.AppendLine ("Message : ");
-                        App.stringBuilder.AppendLine (message.Text);
-                        App.stringBuilder.AppendLine ();
-                        App.stringBuilder.AppendLine (st.ToString ());
+                        st.AppendLine ("Région: " + (string.IsNullOrEmpty (region.Text) ? "Not available" : region.Text));
+                        st.AppendLine ();
+                        st.AppendLine ("Message : ");
+                        st.AppendLine (message.Text);
+                        st.AppendLine ();
+                        st.AppendLine (App.stringBuilder.ToString ());
 
                         try {
                             // Disable Send while the e-mail goes out so a second tap cannot send
                             // it twice; both the success path and the catch turn it back on.
                             btnsend.IsEnabled = false;
-                            DependencyService.Get<ISendEmail> ().ConfirmPrice (name.Text, emailAddress.Text, App.stringBuilder.ToString ());
+                            DependencyService.Get<ISendEmail> ().ConfirmPrice (name.Text, emailAddress.Text, st.ToString ());
                             await DisplayAlert ("Confirmation", "Email was sent successfully", "OK");
                             btnsend.IsEnabled = true;
                             await Navigation.PopAsync ();

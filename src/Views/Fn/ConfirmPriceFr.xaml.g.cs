@@ -50,20 +50,19 @@ namespace GalroNor.Views.Fn {
                 }
                 if (!string.IsNullOrWhiteSpace(name.Text) & isMatch && !string.IsNullOrWhiteSpace(country.Text) && !string.IsNullOrWhiteSpace(province.Text) && !string.IsNullOrWhiteSpace(city.Text))
                 {
+                    // Built apart, so App.stringBuilder keeps the estimate alone for the next send.
                     var useRequestInfo = new StringBuilder();
+                    useRequestInfo.AppendLine();
+                    useRequestInfo.AppendLine("Numéro du téléphone: " + Phone.Text);
+                    useRequestInfo.AppendLine("Pays: " + country.Text);
+                    useRequestInfo.AppendLine("Province/État: " + province.Text);
+                    useRequestInfo.AppendLine("Ville: " + city.Text);
+                    useRequestInfo.AppendLine("Région: " + (String.IsNullOrEmpty(region.Text) ? "Pas disponsible" : region.Text));
+                    useRequestInfo.AppendLine();
+                    useRequestInfo.AppendLine("Message : ");
+                    useRequestInfo.AppendLine(message.Text);
+                    useRequestInfo.AppendLine();
                     useRequestInfo.AppendLine(App.stringBuilder.ToString());
-                    App.stringBuilder.Clear();
-                    App.stringBuilder.AppendLine();
-                    App.stringBuilder.AppendLine("Numéro du téléphone: " + Phone.Text);
-                    App.stringBuilder.AppendLine("Pays: " + country.Text);
-                    App.stringBuilder.AppendLine("Province/État: " + province.Text);
-                    App.stringBuilder.AppendLine("Ville: " + city.Text);
-                    App.stringBuilder.AppendLine("Région: " + (String.IsNullOrEmpty(region.Text) ? "Pas disponsible" : region.Text));
-                    App.stringBuilder.AppendLine();
-                    App.stringBuilder.AppendLine("Message : ");
-                    App.stringBuilder.AppendLine(message.Text);
-                    App.stringBuilder.AppendLine();
-                    App.stringBuilder.AppendLine(useRequestInfo.ToString());
                     try
                     {
                         var indicator = new ActivityIndicator
@@ -76,7 +75,7 @@ namespace GalroNor.Views.Fn {
                         indicator.IsVisible = true;
                         btnsend.IsEnabled = false;
 
-                        DependencyService.Get<ISendEmail>().ConfirmPrice(name.Text, emailAddress.Text, App.stringBuilder.ToString());
+                        DependencyService.Get<ISendEmail>().ConfirmPrice(name.Text, emailAddress.Text, useRequestInfo.ToString());
                         await DisplayAlert("Confirmation", "Le courriel a été envoyé avec succès", "OK");
 
                         indicator.IsRunning = false;
