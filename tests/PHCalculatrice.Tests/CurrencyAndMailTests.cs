@@ -54,6 +54,15 @@ namespace PHCalculatrice.Tests
             var french = Use(FrenchEstimate.Concat(new[] { "3", "4" }).ToArray());
             Assert.Contains("label: $ 2,835,818\n", ScreenAfter(french, "3"));
             Assert.Contains("label: € 2,268,654\n", ScreenAfter(french, "4"));
+
+            // With the feed down, each page says so and keeps its figures.
+            feed.StopAsync().Wait();
+            english = ScreenAfter(Use(EnglishEstimate.Append("3").ToArray()), "3");
+            Assert.StartsWith("> 3\n[alert] Alert: Exchange rates not available\n", english);
+            Assert.Contains("label: $ 555,000\n", english);
+            french = ScreenAfter(Use(FrenchEstimate.Append("3").ToArray()), "3");
+            Assert.StartsWith("> 3\n[alert] Alerte: Taux de change non disponibles!\n", french);
+            Assert.Contains("label: $ 3,544,772\n", french);
         }
 
         [Fact]

@@ -121,8 +121,8 @@ namespace GalroNor.Views.En
             App.stringBuilder.AppendLine();
             App.stringBuilder.AppendLine("Area = " + App.Area);
              App.stringBuilder.AppendLine("Units = " + (App.Unites == "Meter" ? "Meters" : "Foot"));
-            // currecySelected is set only after Currency() returns, and LoadData is not awaited,
-            // so this line can still show the previous currency.
+            // Currency() returns at its first await, so the click handler has set currecySelected
+            // before a reload reaches this line.
             App.stringBuilder.AppendLine("Currency = " + this.currecySelected);
             App.stringBuilder.AppendLine("**************************************");
             
@@ -227,21 +227,34 @@ namespace GalroNor.Views.En
 		/// </summary>
 		private string currecySelected = "CDN$";
 
- 		private void Currency(string currency)
+ 		private async void Currency(string currency)
         {
-            // This blocks on .Result while waiting for the HTTP response. It throws if the request
-            // fails, or if the response has no CAD, EUR or USD key.
-            ExchangeRates exchangerate = JsonConvert.DeserializeObject<ExchangeRates>(new HttpClient().GetAsync(WebServiceUrl).Result.Content.ReadAsStringAsync().Result);
-            string CAD = exchangerate.rates["CAD"].ToString();
-            string EUR = exchangerate.rates["EUR"].ToString();
-            string USD = exchangerate.rates["USD"].ToString();
+            // The HTTP response is awaited, so the page keeps running meanwhile. If the request
+            // fails, or the response has no CAD, EUR or USD key, an alert says so and the figures
+            // stay as they are.
+            double CAD1, USD1, EUR1;
+            try
+            {
+                ExchangeRates exchangerate;
+                using (var httpClient = new HttpClient())
+                using (var response = await httpClient.GetAsync(WebServiceUrl))
+                    exchangerate = JsonConvert.DeserializeObject<ExchangeRates>(await response.Content.ReadAsStringAsync());
+                string CAD = exchangerate.rates["CAD"].ToString();
+                string EUR = exchangerate.rates["EUR"].ToString();
+                string USD = exchangerate.rates["USD"].ToString();
 
-            // The rates are converted to strings and parsed back using the current culture. In a
-            // culture where the decimal separator is a comma, the values can come out wrong or
-            // fail to parse.
-            double CAD1 = Double.Parse(CAD);
-            double USD1 = Double.Parse(USD);
-            double EUR1 = Double.Parse(EUR);
+                // The rates are converted to strings and parsed back using the current culture. In a
+                // culture where the decimal separator is a comma, the values can come out wrong or
+                // fail to parse.
+                CAD1 = Double.Parse(CAD);
+                USD1 = Double.Parse(USD);
+                EUR1 = Double.Parse(EUR);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Alert", "Exchange rates not available", "OK");
+                return;
+            }
 
             // For any currency string not listed here, nothing is reloaded.
             switch (currency)

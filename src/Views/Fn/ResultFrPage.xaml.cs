@@ -238,24 +238,35 @@ namespace GalroNor.Views.Fn
         #region ConsamerExchangeRate
         async void Currency(string currency)
         {
-            HttpClient httpClient = new HttpClient();
-            // .Result blocks the calling thread until the download and read finish. Any network
-            // failure surfaces here as an exception, before any conversion happens.
-            var response = httpClient.GetAsync(WebServiceUrl).Result;
-            var jsonString = response.Content.ReadAsStringAsync().Result;
-            // Extract the exchange rates
-            var result = JsonConvert.DeserializeObject<ExchangeRates>(jsonString);
-            // The variable names do not match the keys they read. canadianResult ends up holding
-            // the CAD rate and euroResult the EUR rate, and the arithmetic below relies on that
-            // pairing.
-            string euroValue = result.rates["CAD"].ToString();
-            string cadValue = result.rates["EUR"].ToString();
-            string usdValue = result.rates["USD"].ToString();
-            // double.Parse uses the current culture, so the text produced by ToString above must
-            // parse back under that same culture.
-            double canadianResult = double.Parse(euroValue);
-            double USResult = double.Parse(usdValue);
-            double euroResult = double.Parse(cadValue);
+            double canadianResult, USResult, euroResult;
+            // The download is awaited, so the page keeps running meanwhile. A network failure, or
+            // an answer without the three rates, shows an alert before any conversion happens.
+            try
+            {
+                using (HttpClient httpClient = new HttpClient())
+                using (var response = await httpClient.GetAsync(WebServiceUrl))
+                {
+                    var jsonString = await response.Content.ReadAsStringAsync();
+                    // Extract the exchange rates
+                    var result = JsonConvert.DeserializeObject<ExchangeRates>(jsonString);
+                    // The variable names do not match the keys they read. canadianResult ends up holding
+                    // the CAD rate and euroResult the EUR rate, and the arithmetic below relies on that
+                    // pairing.
+                    string euroValue = result.rates["CAD"].ToString();
+                    string cadValue = result.rates["EUR"].ToString();
+                    string usdValue = result.rates["USD"].ToString();
+                    // double.Parse uses the current culture, so the text produced by ToString above must
+                    // parse back under that same culture.
+                    canadianResult = double.Parse(euroValue);
+                    USResult = double.Parse(usdValue);
+                    euroResult = double.Parse(cadValue);
+                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Alerte", "Taux de change non disponibles!", "OK");
+                return;
+            }
 
             // CDN$ still downloads the rates but uses a factor of 1. Any other currency string
             // does not reload, so the display stays as it was.
