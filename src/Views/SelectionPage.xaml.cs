@@ -38,15 +38,16 @@ namespace GalroNor.Views {
         }
 
         private void listViewLang_ItemSelected(object sender, SelectedItemChangedEventArgs e) {
-            // The "as" cast yields null for a non-Language item, and e.SelectedItem is null when
-            // the selection is cleared, so reading Name would throw.
+            // e.SelectedItem is null when the selection is cleared; the language then stays as it
+            // was.
+            if (e.SelectedItem == null) return;
             App.Language = (e.SelectedItem as Language).Name;
 
         }
 
         private void listViewUnites_ItemSelected(object sender, SelectedItemChangedEventArgs e) {
 
-
+            if (e.SelectedItem == null) return;
             App.Unites = (e.SelectedItem as Unites).Name;
 
         }
