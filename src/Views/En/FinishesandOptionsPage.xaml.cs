@@ -128,14 +128,14 @@ namespace GalroNor.Views.En
 
         void OnlabelTapped(object sender, EventArgs e)
         {
+            // Until LoadData has stored the Id 6 answer, with its last await, the tap does nothing.
+            if (phpCalcBasementNo == null) return;
             // The image source file name is the only record of the basement answer, so
             // checkmarkidle.png means "no" and any other name means "yes".
             if (String.Compare(((FileImageSource)checkimge.Source).File.ToString(), "checkmarkidle.png") == 0)
             {
                 checkimge.Source = "checkmark.png";
 
-                // Assumes LoadData already put the Id 6 response in App.ListReponse; tapping
-                // before that finishes makes SingleOrDefault return null and this line throws.
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).GroupQuestion = groupBasement.GroupNameEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).Question = groupBasement.GroupQuestionEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).AnswerSelected = phpCalcBasementYes;

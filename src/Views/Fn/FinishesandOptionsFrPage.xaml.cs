@@ -48,7 +48,7 @@ namespace GalroNor.Views.Fn
 			phpCalcBasementNo = await App.CalculatriceDatabase.GetPHCalcByIdAsync (16);
 
 			// The basement answer defaults to "no" (item 16) so group 6 is always present, which
-			// the tap handler depends on because it dereferences the entry without a check.
+			// the tap handler depends on once phpCalcBasementNo is set.
 			var reponse = new Reponse
 				{
 				Id = 6,
@@ -125,6 +125,8 @@ namespace GalroNor.Views.Fn
 		/// ticking stores item 15 and unticking stores item 16.
 		/// </summary>
 		void OnlabelTapped (object sender, EventArgs e)  {
+			// Until LoadData has stored the Id 6 answer, with its last await, the tap does nothing.
+			if (phpCalcBasementNo == null) return;
 			// Obtenez le nom de l'image
 			if (String.Compare( ((FileImageSource)checkimge.Source).File,"checkmarkidle.png") == 0)
 			{
