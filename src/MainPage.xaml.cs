@@ -101,9 +101,7 @@ namespace GalroNor
                         BackgroundImage = "homebackground1080x1920";
                         // Straggler Iphone xr
                     }
-                    // The lower bound is exclusive here, unlike the landscape check, so a width of
-                    // exactly 1490 gets no image in portrait but height 1490 does in landscape.
-                    if (1490 < bou.Width && bou.Width <= 1500)
+                    if (1490 <= bou.Width && bou.Width <= 1500)
                     {
                         BackgroundImage = "homebackground1496x2048";
                         //Chrome book Pixel Slate Machine
