@@ -56,8 +56,7 @@ namespace GalroNor
 
         async void OnServicesTapped(object sender, EventArgs e)
         {
-            // Uses the same ServicesPage as the English home page, while contact and info open the
-            // Fr variants.
+            // The French ServicesPage, of GalroNor.Views.Fn.ServicesFr.
             await Navigation.PushAsync(new ServicesPage());
         }
     }

@@ -99,8 +99,8 @@ namespace GalroNor.Views.En
             // Cost per unit of the area the user entered (square foot or square meter, as the label
             // names it) without the garage amount. For example, (340000 - 20000) / 2000 = 160.
             result2 = (result1 - (garage * currencyValue)) / App.Area;
-            // Yearly insurance: 75% of the total cost, in thousands, times the per-thousand rate.
-            // For example, 340000 * 0.75 / 1000 = 255 thousands; at a rate of 4 this gives 1020.
+            // Sample monthly mortgage: 75% of the total cost (25% down), in thousands, times the
+            // monthly rate per thousand. For example, 340000 * 0.75 / 1000 = 255; at 4 that is 1020.
             result3 = (((result1 - result1 * .25) / 1000) * ratesPerThousand.Rate);
             // The premium rate is a percentage added on top of the total cost. For example, at
             // 2.5, 340000 becomes 348500, and result5 is the added 8500.
@@ -121,9 +121,9 @@ namespace GalroNor.Views.En
             App.stringBuilder.AppendLine();
             App.stringBuilder.AppendLine("Area = " + App.Area);
              App.stringBuilder.AppendLine("Units = " + (App.Unites == "Meter" ? "Meters" : "Foot"));
-            // Currency() returns at its first await, so the click handler has set currecySelected
+            // Currency() returns at its first await, so the click handler has set currencySelected
             // before a reload reaches this line.
-            App.stringBuilder.AppendLine("Currency = " + this.currecySelected);
+            App.stringBuilder.AppendLine("Currency = " + this.currencySelected);
             App.stringBuilder.AppendLine("**************************************");
             
             App.stringBuilder.AppendLine(lblpHCalc1.Text);
@@ -225,7 +225,7 @@ namespace GalroNor.Views.En
 		/// Only shown in the e-mail summary, and the default matches the CAD figures loaded by the
 		/// constructor.
 		/// </summary>
-		private string currecySelected = "CDN$";
+		private string currencySelected = "CDN$";
 
  		private async void Currency(string currency)
         {
@@ -280,7 +280,7 @@ namespace GalroNor.Views.En
             btnUSD.BackgroundColor = Color.Transparent;
             btnEURO.BackgroundColor = Color.Transparent;
             Currency("CDN$");
-            currecySelected = "CDN$";
+            currencySelected = "CDN$";
         }
 
         private void USD_OnClicked(object sender, EventArgs e)
@@ -289,7 +289,7 @@ namespace GalroNor.Views.En
             btnUSD.BackgroundColor = Color.White;
             btnEURO.BackgroundColor = Color.Transparent;
             Currency("USD$");
-            currecySelected = "USD$";
+            currencySelected = "USD$";
         }
 
         private void EURO_OnClicked(object sender, EventArgs e)
@@ -298,7 +298,7 @@ namespace GalroNor.Views.En
             btnUSD.BackgroundColor = Color.Transparent;
             btnEURO.BackgroundColor = Color.White;
             Currency("EURO€");
-            currecySelected = "EURO€";
+            currencySelected = "EURO€";
         }
     }
 }

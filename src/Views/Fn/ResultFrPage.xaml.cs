@@ -31,13 +31,13 @@ namespace GalroNor.Views.Fn
             await Navigation.PushAsync(new MainPageFr());
         }
 
-        string currecySelected = "CDN$";
+        string currencySelected = "CDN$";
 
         public ResultFrPage()
         {
             InitializeComponent();
             
-            // The page opens in CAD with a factor of 1, matching the default currecySelected.
+            // The page opens in CAD with a factor of 1, matching the default currencySelected.
             LoadData("$ ", 1);
         }
 
@@ -100,8 +100,8 @@ namespace GalroNor.Views.Fn
             // house only. It is per unit of the area the user entered, square foot or square
             // meter, as the label names it. For example, (400000 - 20000) / 2000 = 190.
             result2 = (result1 - garage * currencyValue) / App.Area;//Question 2
-            // Tax is charged per thousand on 75% of the build cost. For example, result1 = 400000
-            // gives 300000 / 1000 * rate 5 = 1500.
+            // Sample monthly mortgage, per thousand on 75% of the build cost (25% down). For example,
+            // result1 = 400000 gives 300000 / 1000 * rate 5 = 1500.
             result3 = (result1 - result1 * 0.25) / 1000 * ratesPerThousand.Rate;//Question 3
             // ratesPremium.Rate is a percentage. For example, 400000 with a rate of 10 gives
             // 440000.
@@ -125,8 +125,8 @@ namespace GalroNor.Views.Fn
 
             App.stringBuilder.AppendLine($"Zone = { App.Area}");
             App.stringBuilder.AppendLine($"Unités = {(App.Unites == "Meter" ? "Mètres" : "Pieds")}");
-            // This reads currecySelected as it stands when this line runs.
-            App.stringBuilder.AppendLine($"Devise = {currecySelected}");
+            // This reads currencySelected as it stands when this line runs.
+            App.stringBuilder.AppendLine($"Devise = {currencySelected}");
 
             App.stringBuilder.AppendLine("**************************************");
             App.stringBuilder.AppendLine(lblpHCalc1.Text);
@@ -249,17 +249,14 @@ namespace GalroNor.Views.Fn
                     var jsonString = await response.Content.ReadAsStringAsync();
                     // Extract the exchange rates
                     var result = JsonConvert.DeserializeObject<ExchangeRates>(jsonString);
-                    // The variable names do not match the keys they read. canadianResult ends up holding
-                    // the CAD rate and euroResult the EUR rate, and the arithmetic below relies on that
-                    // pairing.
-                    string euroValue = result.rates["CAD"].ToString();
-                    string cadValue = result.rates["EUR"].ToString();
+                    string cadValue = result.rates["CAD"].ToString();
+                    string euroValue = result.rates["EUR"].ToString();
                     string usdValue = result.rates["USD"].ToString();
                     // double.Parse uses the current culture, so the text produced by ToString above must
                     // parse back under that same culture.
-                    canadianResult = double.Parse(euroValue);
+                    canadianResult = double.Parse(cadValue);
                     USResult = double.Parse(usdValue);
-                    euroResult = double.Parse(cadValue);
+                    euroResult = double.Parse(euroValue);
                 }
             }
             catch (Exception)
@@ -296,7 +293,7 @@ namespace GalroNor.Views.Fn
             btnUSD.BackgroundColor = Color.Transparent;
             btnEURO.BackgroundColor = Color.Transparent;
             Currency("CDN$");//CDN
-            currecySelected = "CDN$";
+            currencySelected = "CDN$";
         }
         private void USD_OnClicked(object sender, EventArgs e)
         {
@@ -304,7 +301,7 @@ namespace GalroNor.Views.Fn
             btnUSD.BackgroundColor = Color.White;
             btnEURO.BackgroundColor = Color.Transparent;
             Currency("USD$");//USD
-            currecySelected = "USD$";
+            currencySelected = "USD$";
         }
         private void EURO_OnClicked(object sender, EventArgs e)
         {
@@ -312,7 +309,7 @@ namespace GalroNor.Views.Fn
             btnUSD.BackgroundColor = Color.Transparent;
             btnEURO.BackgroundColor = Color.White;
             Currency("EURO€");//EURO
-            currecySelected = "EURO€";
+            currencySelected = "EURO€";
         }
         #endregion
     }
