@@ -71,7 +71,7 @@ namespace GalroNor
                 if (listGroups == null)
                 {
                     listGroups = new List<Groups>();
-                    listGroups = CalculatriceDatabase.GetGroupsAsync();
+                    listGroups = CalculatriceDatabase.GetGroups();
                 }
                 return listGroups;
             }

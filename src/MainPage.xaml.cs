@@ -86,27 +86,26 @@ namespace GalroNor
             // Checking TargetIdiom.Tablet
             if (Device.Idiom == TargetIdiom.Tablet)
             {
-                Rectangle bou = Bounds;
                 // Each band is checked separately with no else, so when bands overlap the later
                 // match wins; the ranges shown here do not overlap.
-                if (bou.Height > bou.Width)
+                if (bounds.Height > bounds.Width)
                 {
-                    if (765 <= bou.Width && bou.Width <= 770)
+                    if (765 <= bounds.Width && bounds.Width <= 770)
                     {
                         BackgroundImage = "homebackground768x1024";
                         //iPad 3,4,Air (non Mini),Air Pro 9.7,10.5 inches
                     }
-                    if (1078 <= bou.Width && bou.Width <= 1085)
+                    if (1078 <= bounds.Width && bounds.Width <= 1085)
                     {
                         BackgroundImage = "homebackground1080x1920";
                         // Straggler Iphone xr
                     }
-                    if (1490 <= bou.Width && bou.Width <= 1500)
+                    if (1490 <= bounds.Width && bounds.Width <= 1500)
                     {
                         BackgroundImage = "homebackground1496x2048";
                         //Chrome book Pixel Slate Machine
                     }
-                    if (1530 <= bou.Width && bou.Width <= 1540)
+                    if (1530 <= bounds.Width && bounds.Width <= 1540)
                     {
                         BackgroundImage = "homebackground1536x2048";
                         // MiPad, iPad (2,Air Mini,Mini Mi),Mini 4
@@ -117,22 +116,22 @@ namespace GalroNor
                     // In landscape the short side is the height, so the same bands are tested on
                     // height and the image names swap width and height, e.g. 768x1024 becomes
                     // 1024x768.
-                    if (765 <= bou.Height && bou.Height <= 770)
+                    if (765 <= bounds.Height && bounds.Height <= 770)
                     {
                         BackgroundImage = "homebackground1024x768";
                         //iPad 3,4,Air (non Mini),Air Pro 9.7,10.5 inches
                     }
-                    if (1078 <= bou.Height && bou.Height <= 1085)
+                    if (1078 <= bounds.Height && bounds.Height <= 1085)
                     {
                         BackgroundImage = "homebackground1920x1080";
                         // Straggler Iphone xr
                     }
-                    if (1490 <= bou.Height && bou.Height <= 1500)
+                    if (1490 <= bounds.Height && bounds.Height <= 1500)
                     {
                         BackgroundImage = "homebackground2048x1496";
                         //Chrome book Pixel Slate Machine
                     }
-                    if (1530 <= bou.Height && bou.Height <= 1540)
+                    if (1530 <= bounds.Height && bounds.Height <= 1540)
                     {
                         BackgroundImage = "homebackground2048x1536";
                         // MiPad, iPad (2,Air Mini,Mini Mi),Mini 4

@@ -191,7 +191,7 @@ namespace GalroNor.Data
         {
         }
 
-        public List<Groups> GetGroupsAsync()
+        public List<Groups> GetGroups()
         {
             // Blocks on .Result until the query completes.
             return database.Table<Groups>().ToListAsync().Result.ToList();

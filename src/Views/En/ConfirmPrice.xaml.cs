@@ -44,26 +44,26 @@ namespace GalroNor.Views.En
                         // The contact block goes first and the stored estimate after it. The
                         // message is built apart, so App.stringBuilder keeps the estimate alone
                         // and pressing Send again, or coming back, builds the same message.
-                        var st = new StringBuilder ();
-                        st.AppendLine ();
-                        st.AppendLine ("Telephone number: " + Phone.Text);
-                        st.AppendLine ("Country: " + country.Text);
-                        st.AppendLine ("Province/State: " + province.Text);
-                        st.AppendLine ("City: " + city.Text);
+                        var mailBody = new StringBuilder ();
+                        mailBody.AppendLine ();
+                        mailBody.AppendLine ("Telephone number: " + Phone.Text);
+                        mailBody.AppendLine ("Country: " + country.Text);
+                        mailBody.AppendLine ("Province/State: " + province.Text);
+                        mailBody.AppendLine ("City: " + city.Text);
                         // An empty region is written as "Not available", but an empty phone or
                         // message is written as blank.
-                        st.AppendLine ("Région: " + (string.IsNullOrEmpty (region.Text) ? "Not available" : region.Text));
-                        st.AppendLine ();
-                        st.AppendLine ("Message : ");
-                        st.AppendLine (message.Text);
-                        st.AppendLine ();
-                        st.AppendLine (App.stringBuilder.ToString ());
+                        mailBody.AppendLine ("Région: " + (string.IsNullOrEmpty (region.Text) ? "Not available" : region.Text));
+                        mailBody.AppendLine ();
+                        mailBody.AppendLine ("Message : ");
+                        mailBody.AppendLine (message.Text);
+                        mailBody.AppendLine ();
+                        mailBody.AppendLine (App.stringBuilder.ToString ());
 
                         try {
                             // Disable Send while the e-mail goes out so a second tap cannot send
                             // it twice; both the success path and the catch turn it back on.
                             btnsend.IsEnabled = false;
-                            DependencyService.Get<ISendEmail> ().ConfirmPrice (name.Text, emailAddress.Text, st.ToString ());
+                            DependencyService.Get<ISendEmail> ().ConfirmPrice (name.Text, emailAddress.Text, mailBody.ToString ());
                             await DisplayAlert ("Confirmation", "Email was sent successfully", "OK");
                             btnsend.IsEnabled = true;
                             await Navigation.PopAsync ();

@@ -17,8 +17,8 @@ namespace GalroNor.Views.En
         /// </summary>
         Groups group;
         PHCalc pHCalc;
-        PHCalc phpCalcBasementNo;
-        PHCalc phpCalcBasementYes;
+        PHCalc pHCalcBasementNo;
+        PHCalc pHCalcBasementYes;
         public List<PHCalc> listPhCalcs;
         Groups groupBasement;
 
@@ -51,19 +51,19 @@ namespace GalroNor.Views.En
             groupBasement = await App.CalculatriceDatabase.GetGroupAsync(6);
             basement.Text = groupBasement.GroupQuestionEn;
 
-            phpCalcBasementYes = await App.CalculatriceDatabase.GetPHCalcByIdAsync(15);
-            phpCalcBasementNo = await App.CalculatriceDatabase.GetPHCalcByIdAsync(16);
+            pHCalcBasementYes = await App.CalculatriceDatabase.GetPHCalcByIdAsync(15);
+            pHCalcBasementNo = await App.CalculatriceDatabase.GetPHCalcByIdAsync(16);
 
             // The basement answer is reset to "no" each time the page loads, and the tick box
             // starts idle to match, even when Id 6 was answered before.
             var reponse = new Reponse { Id = 6, GroupQuestion = groupBasement.GroupNameEn, Question = groupBasement.GroupQuestionEn,
-                                                AnswerSelected = phpCalcBasementNo, Montant = phpCalcBasementNo.Montant };
+                                                AnswerSelected = pHCalcBasementNo, Montant = pHCalcBasementNo.Montant };
             if (App.ListReponse.Exists(r => r.Id == 6))
             {
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).GroupQuestion = groupBasement.GroupNameEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).Question = groupBasement.GroupQuestionEn;
-                App.ListReponse.SingleOrDefault(r => r.Id == 6).AnswerSelected = phpCalcBasementNo;
-                App.ListReponse.SingleOrDefault(r => r.Id == 6).Montant = phpCalcBasementNo.Montant;
+                App.ListReponse.SingleOrDefault(r => r.Id == 6).AnswerSelected = pHCalcBasementNo;
+                App.ListReponse.SingleOrDefault(r => r.Id == 6).Montant = pHCalcBasementNo.Montant;
             }
             else
             {
@@ -129,7 +129,7 @@ namespace GalroNor.Views.En
         void OnlabelTapped(object sender, EventArgs e)
         {
             // Until LoadData has stored the Id 6 answer, with its last await, the tap does nothing.
-            if (phpCalcBasementNo == null) return;
+            if (pHCalcBasementNo == null) return;
             // The image source file name is the only record of the basement answer, so
             // checkmarkidle.png means "no" and any other name means "yes".
             if (String.Compare(((FileImageSource)checkimge.Source).File.ToString(), "checkmarkidle.png") == 0)
@@ -138,8 +138,8 @@ namespace GalroNor.Views.En
 
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).GroupQuestion = groupBasement.GroupNameEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).Question = groupBasement.GroupQuestionEn;
-                App.ListReponse.SingleOrDefault(r => r.Id == 6).AnswerSelected = phpCalcBasementYes;
-                App.ListReponse.SingleOrDefault(r => r.Id == 6).Montant = phpCalcBasementYes.Montant;
+                App.ListReponse.SingleOrDefault(r => r.Id == 6).AnswerSelected = pHCalcBasementYes;
+                App.ListReponse.SingleOrDefault(r => r.Id == 6).Montant = pHCalcBasementYes.Montant;
             }
             else
             {
@@ -147,8 +147,8 @@ namespace GalroNor.Views.En
 
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).GroupQuestion = groupBasement.GroupNameEn;
                 App.ListReponse.SingleOrDefault(r => r.Id == 6).Question = groupBasement.GroupQuestionEn;
-                App.ListReponse.SingleOrDefault(r => r.Id == 6).AnswerSelected = phpCalcBasementNo;
-                App.ListReponse.SingleOrDefault(r => r.Id == 6).Montant = phpCalcBasementNo.Montant;
+                App.ListReponse.SingleOrDefault(r => r.Id == 6).AnswerSelected = pHCalcBasementNo;
+                App.ListReponse.SingleOrDefault(r => r.Id == 6).Montant = pHCalcBasementNo.Montant;
             }
         }
 

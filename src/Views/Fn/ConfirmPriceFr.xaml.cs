@@ -51,18 +51,18 @@ namespace GalroNor.Views.Fn {
                 if (!string.IsNullOrWhiteSpace(name.Text) & isMatch && !string.IsNullOrWhiteSpace(country.Text) && !string.IsNullOrWhiteSpace(province.Text) && !string.IsNullOrWhiteSpace(city.Text))
                 {
                     // Built apart, so App.stringBuilder keeps the estimate alone for the next send.
-                    var useRequestInfo = new StringBuilder();
-                    useRequestInfo.AppendLine();
-                    useRequestInfo.AppendLine("Numéro du téléphone: " + Phone.Text);
-                    useRequestInfo.AppendLine("Pays: " + country.Text);
-                    useRequestInfo.AppendLine("Province/État: " + province.Text);
-                    useRequestInfo.AppendLine("Ville: " + city.Text);
-                    useRequestInfo.AppendLine("Région: " + (String.IsNullOrEmpty(region.Text) ? "Pas disponsible" : region.Text));
-                    useRequestInfo.AppendLine();
-                    useRequestInfo.AppendLine("Message : ");
-                    useRequestInfo.AppendLine(message.Text);
-                    useRequestInfo.AppendLine();
-                    useRequestInfo.AppendLine(App.stringBuilder.ToString());
+                    var mailBody = new StringBuilder();
+                    mailBody.AppendLine();
+                    mailBody.AppendLine("Numéro du téléphone: " + Phone.Text);
+                    mailBody.AppendLine("Pays: " + country.Text);
+                    mailBody.AppendLine("Province/État: " + province.Text);
+                    mailBody.AppendLine("Ville: " + city.Text);
+                    mailBody.AppendLine("Région: " + (String.IsNullOrEmpty(region.Text) ? "Pas disponsible" : region.Text));
+                    mailBody.AppendLine();
+                    mailBody.AppendLine("Message : ");
+                    mailBody.AppendLine(message.Text);
+                    mailBody.AppendLine();
+                    mailBody.AppendLine(App.stringBuilder.ToString());
                     try
                     {
                         var indicator = new ActivityIndicator
@@ -75,7 +75,7 @@ namespace GalroNor.Views.Fn {
                         indicator.IsVisible = true;
                         btnsend.IsEnabled = false;
 
-                        DependencyService.Get<ISendEmail>().ConfirmPrice(name.Text, emailAddress.Text, useRequestInfo.ToString());
+                        DependencyService.Get<ISendEmail>().ConfirmPrice(name.Text, emailAddress.Text, mailBody.ToString());
                         await DisplayAlert("Confirmation", "Le courriel a été envoyé avec succès", "OK");
 
                         indicator.IsRunning = false;

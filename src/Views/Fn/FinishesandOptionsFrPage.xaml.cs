@@ -12,8 +12,8 @@ namespace GalroNor.Views.Fn
 	{
 		private Groups group;
 		private PHCalc pHCalc;
-		private PHCalc phpCalcBasementNo;
-		private PHCalc phpCalcBasementYes;
+		private PHCalc pHCalcBasementNo;
+		private PHCalc pHCalcBasementYes;
 		public List<PHCalc> listPhCalcs;
 
 		private Groups groupBasement;
@@ -44,18 +44,18 @@ namespace GalroNor.Views.Fn
 			groupBasement = await App.CalculatriceDatabase.GetGroupAsync (6);
 			basement.Text = groupBasement.GroupQuestionFr;
 
-			phpCalcBasementYes = await App.CalculatriceDatabase.GetPHCalcByIdAsync (15);
-			phpCalcBasementNo = await App.CalculatriceDatabase.GetPHCalcByIdAsync (16);
+			pHCalcBasementYes = await App.CalculatriceDatabase.GetPHCalcByIdAsync (15);
+			pHCalcBasementNo = await App.CalculatriceDatabase.GetPHCalcByIdAsync (16);
 
 			// The basement answer defaults to "no" (item 16) so group 6 is always present, which
-			// the tap handler depends on once phpCalcBasementNo is set.
+			// the tap handler depends on once pHCalcBasementNo is set.
 			var reponse = new Reponse
 				{
 				Id = 6,
 				GroupQuestion = groupBasement.GroupNameFr,
 						Question = groupBasement.GroupQuestionFr,
-				AnswerSelected = phpCalcBasementNo,
-					Montant = phpCalcBasementNo.Montant
+				AnswerSelected = pHCalcBasementNo,
+					Montant = pHCalcBasementNo.Montant
 				};
 				// The entry is updated in place rather than added again, so returning to this page
 				// never creates a second Id 6 answer.
@@ -63,8 +63,8 @@ namespace GalroNor.Views.Fn
 				{
 					App.ListReponse.SingleOrDefault (r => r.Id == 6).GroupQuestion = groupBasement.GroupNameFr;
 					App.ListReponse.SingleOrDefault (r => r.Id == 6).Question = groupBasement.GroupQuestionFr;
-				App.ListReponse.SingleOrDefault (r => r.Id == 6).AnswerSelected = phpCalcBasementNo;
-				App.ListReponse.SingleOrDefault (r => r.Id == 6).Montant = phpCalcBasementNo.Montant;
+				App.ListReponse.SingleOrDefault (r => r.Id == 6).AnswerSelected = pHCalcBasementNo;
+				App.ListReponse.SingleOrDefault (r => r.Id == 6).Montant = pHCalcBasementNo.Montant;
 				}
 				else
 				{
@@ -126,7 +126,7 @@ namespace GalroNor.Views.Fn
 		/// </summary>
 		void OnlabelTapped (object sender, EventArgs e)  {
 			// Until LoadData has stored the Id 6 answer, with its last await, the tap does nothing.
-			if (phpCalcBasementNo == null) return;
+			if (pHCalcBasementNo == null) return;
 			// Obtenez le nom de l'image
 			if (String.Compare( ((FileImageSource)checkimge.Source).File,"checkmarkidle.png") == 0)
 			{
@@ -135,8 +135,8 @@ namespace GalroNor.Views.Fn
 				// Update the List
 				App.ListReponse.SingleOrDefault (r => r.Id == 6).GroupQuestion = groupBasement.GroupNameFr;
 				App.ListReponse.SingleOrDefault (r => r.Id == 6).Question = groupBasement.GroupQuestionFr;
-				App.ListReponse.SingleOrDefault (r => r.Id == 6).AnswerSelected = phpCalcBasementYes;
-				App.ListReponse.SingleOrDefault (r => r.Id == 6).Montant = phpCalcBasementYes.Montant;
+				App.ListReponse.SingleOrDefault (r => r.Id == 6).AnswerSelected = pHCalcBasementYes;
+				App.ListReponse.SingleOrDefault (r => r.Id == 6).Montant = pHCalcBasementYes.Montant;
 
 
 			} else
@@ -146,8 +146,8 @@ namespace GalroNor.Views.Fn
 				// Update the List
 				App.ListReponse.SingleOrDefault (r => r.Id == 6).GroupQuestion = groupBasement.GroupNameFr;
 				App.ListReponse.SingleOrDefault (r => r.Id == 6).Question = groupBasement.GroupQuestionFr;
-				App.ListReponse.SingleOrDefault (r => r.Id == 6).AnswerSelected = phpCalcBasementNo;
-				App.ListReponse.SingleOrDefault (r => r.Id == 6).Montant = phpCalcBasementNo.Montant;
+				App.ListReponse.SingleOrDefault (r => r.Id == 6).AnswerSelected = pHCalcBasementNo;
+				App.ListReponse.SingleOrDefault (r => r.Id == 6).Montant = pHCalcBasementNo.Montant;
 
 			}
 		}

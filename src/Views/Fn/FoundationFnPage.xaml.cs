@@ -46,7 +46,7 @@ namespace GalroNor.Views.Fn
             }
             // The answer is built from the last row raised by listView_ItemSelected; it reads
             // group, which LoadData sets only after its awaited query.
-            var itemSelected = new Reponse {
+            var reponse = new Reponse {
                 Id = 3,
                 GroupQuestion = group.GroupNameFr,
                 Question = group.GroupQuestionFr,
@@ -65,7 +65,7 @@ namespace GalroNor.Views.Fn
             }
             else //if not exist
             {
-                App.ListReponse.Add(itemSelected);
+                App.ListReponse.Add(reponse);
             }
             
             await Navigation.PushAsync(new LivingSpaceFrPage());
