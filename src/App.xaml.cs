@@ -36,7 +36,7 @@ namespace GalroNor
             // Starting area before the user enters one; with Unites set to "Foot" it is read as
             // 1000 square feet.
             Area = 1000;
-            var navbar = new NavigationPage(new MainPage()); ;
+            var navbar = new NavigationPage(new MainPage());
             // Works only because Resources was just rebuilt with "DarkBlue" and "white"; renaming
             // either key throws KeyNotFoundException here.
             navbar.BarBackgroundColor = (Color)Current.Resources["DarkBlue"];
@@ -70,7 +70,6 @@ namespace GalroNor
                 // not reflected until listGroups is set back to null.
                 if (listGroups == null)
                 {
-                    listGroups = new List<Groups>();
                     listGroups = CalculatriceDatabase.GetGroups();
                 }
                 return listGroups;

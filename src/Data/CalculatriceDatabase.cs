@@ -194,7 +194,7 @@ namespace GalroNor.Data
         public List<Groups> GetGroups()
         {
             // Blocks on .Result until the query completes.
-            return database.Table<Groups>().ToListAsync().Result.ToList();
+            return database.Table<Groups>().ToListAsync().Result;
         }
         public async Task<Groups> GetGroupAsync(int idGroup)
         {
@@ -217,7 +217,7 @@ namespace GalroNor.Data
         public List<PHCalc> GetPHCalc(int idGroup)
         {
             // Blocks on .Result. Returns an empty list when the group has no options.
-            return database.Table<PHCalc>().Where(q => q.GroupID == idGroup).ToListAsync().Result.ToList();
+            return database.Table<PHCalc>().Where(q => q.GroupID == idGroup).ToListAsync().Result;
         }
 
         public async Task<Rates> GetRatesAsyncById(int idRate)

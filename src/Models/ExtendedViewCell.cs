@@ -10,7 +10,7 @@ namespace GalroNor.Models
         /// <summary>
         /// Defaults to Color.Default and binds two-way.
         /// </summary>
-        public static readonly BindableProperty SelectedBackgroundColorProperty = BindableProperty.Create("SelectedBackgroundColor", typeof(Color), typeof(ExtendedViewCell), Color.Default, BindingMode.TwoWay, null, null, null, null, null);
+        public static readonly BindableProperty SelectedBackgroundColorProperty = BindableProperty.Create("SelectedBackgroundColor", typeof(Color), typeof(ExtendedViewCell), Color.Default, BindingMode.TwoWay);
         public Color SelectedBackgroundColor
         {
             get { return (Color)GetValue(SelectedBackgroundColorProperty); }

@@ -132,7 +132,7 @@ namespace GalroNor.Views.En
             if (pHCalcBasementNo == null) return;
             // The image source file name is the only record of the basement answer, so
             // checkmarkidle.png means "no" and any other name means "yes".
-            if (String.Compare(((FileImageSource)checkimge.Source).File.ToString(), "checkmarkidle.png") == 0)
+            if (String.Compare(((FileImageSource)checkimge.Source).File, "checkmarkidle.png") == 0)
             {
                 checkimge.Source = "checkmark.png";
 

@@ -7,13 +7,13 @@ namespace GalroNor.Views.En {
     using Xamarin.Forms.Xaml;
     
     
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class FootprintPage : global::Xamarin.Forms.ContentPage {
-        private global::GalroNor.Models.Groups group;
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FootprintPage : ContentPage {
+        private Groups group;
         
-        private global::GalroNor.Models.PHCalc pHCalc;
+        private PHCalc pHCalc;
         
-        public System.Collections.Generic.List<global::GalroNor.Models.PHCalc> listPhCalcs;
+        public List<PHCalc> listPhCalcs;
 
         public FootprintPage() {
             this.InitializeComponent();
@@ -28,7 +28,7 @@ namespace GalroNor.Views.En {
         {
             // Group 2 and GetPHCalc(2) must match the Id 2 stored in the reply, so the question,
             // the answer list and the saved reply all refer to the same step.
-            this.group = await GalroNor.App.CalculatriceDatabase.GetGroupAsync(2);
+            group = await App.CalculatriceDatabase.GetGroupAsync(2);
 
             question.Text = group.GroupQuestionEn;
 
@@ -90,8 +90,7 @@ namespace GalroNor.Views.En {
 
         private void listView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var selectedItem = e.SelectedItem as PHCalc;
-            pHCalc = selectedItem;
+            pHCalc = e.SelectedItem as PHCalc;
         }
         private async void OnBack_Clicked(object sender, EventArgs e)
         {

@@ -70,7 +70,7 @@ namespace GalroNor.Views.En
 
             // Id 3 marks this question's entry in App.ListReponse; updating the existing one keeps
             // a single answer per question when the user comes back and re-answers.
-            if (App.ListReponse.Exists(r => r.Id == 3) == true)
+            if (App.ListReponse.Exists(r => r.Id == 3))
             {
 
 

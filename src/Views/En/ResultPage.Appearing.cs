@@ -14,7 +14,7 @@ namespace GalroNor.Views.En
         {
             base.OnAppearing();
 
-             btnCDN.BackgroundColor = new Color(1.0, 1.0, 1.0, 1.0);
+             btnCDN.BackgroundColor = Color.White;
              btnUSD.BackgroundColor = Color.Transparent;
              btnEURO.BackgroundColor = Color.Transparent;
             

@@ -115,7 +115,6 @@ namespace GalroNor.Views.En
             
             //email builder
             App.stringBuilder = new StringBuilder();
-            App.stringBuilder.Clear();
             App.stringBuilder.AppendLine();
             App.stringBuilder.AppendLine(lblHeader.Text);
             App.stringBuilder.AppendLine();

@@ -59,7 +59,7 @@ namespace GalroNor.Views.Fn
                 Question = group.GroupQuestionFr,
                 AnswerSelected = pHCalc,
                 Montant = pHCalc.Montant,
-            }; ;
+            };
             // Revisiting the page overwrites the existing response for question 7 instead of
             // adding a second one, keeping at most one entry per Id.
             if (App.ListReponse.Exists(r => r.Id == 7))

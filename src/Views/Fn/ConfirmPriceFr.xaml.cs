@@ -9,18 +9,18 @@ namespace GalroNor.Views.Fn {
     
     
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class ConfirmPriceFr : global::Xamarin.Forms.ContentPage {
+    public partial class ConfirmPriceFr : ContentPage {
         
         public ConfirmPriceFr() {
             this.InitializeComponent();
         }
         
-        private async void OnCancel_Clicked(object sender, global::System.EventArgs e) 
+        private async void OnCancel_Clicked(object sender, EventArgs e) 
         {
             await Navigation.PushAsync(new MainPageFr());
         }
         
-        private async void OnConfirm_OnClicked(object sender, global::System.EventArgs e) 
+        private async void OnConfirm_OnClicked(object sender, EventArgs e) 
         {
             if (string.IsNullOrWhiteSpace(name.Text))
             {

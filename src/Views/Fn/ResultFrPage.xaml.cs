@@ -22,7 +22,7 @@ namespace GalroNor.Views.Fn
         Rates ratesPremium;
         public string calc1;public string calc2;public string calc3;public string calc4;public string calc5;
 
-        #region ConsamerExchangeRate
+        #region ConsumerExchangeRate
         const string WebServiceUrl = @"http://exchange-rates.example/latest.json";
         #endregion
 
@@ -119,7 +119,6 @@ namespace GalroNor.Views.Fn
             // The summary is rebuilt from scratch on every load, so the emailed text always
             // matches the last currency shown.
             App.stringBuilder = new StringBuilder();
-            App.stringBuilder.Clear();
             App.stringBuilder.AppendLine();
             App.stringBuilder.AppendLine(lblHeader.Text);
 
@@ -235,7 +234,7 @@ namespace GalroNor.Views.Fn
             await Navigation.PushAsync(new ConfirmPriceFr());
         }
 
-        #region ConsamerExchangeRate
+        #region ConsumerExchangeRate
         async void Currency(string currency)
         {
             double canadianResult, USResult, euroResult;

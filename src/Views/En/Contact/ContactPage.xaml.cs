@@ -45,7 +45,7 @@ namespace GalroNor.Views.En.Contact
                 return;
             }
 
-            if (string.IsNullOrWhiteSpace(emailAddress.Text) == false)
+            if (!string.IsNullOrWhiteSpace(emailAddress.Text))
             {
                 var isMatch = Regex.IsMatch(emailAddress.Text,
                     @"^([a-zA-Z0-9_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9_\-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$",
@@ -68,7 +68,6 @@ namespace GalroNor.Views.En.Contact
                     try
                     {
                         App.stringBuilder = new StringBuilder();
-                        App.stringBuilder.Clear();
                         App.stringBuilder.AppendLine("Country: " + country.Text);
                         App.stringBuilder.AppendLine("Province/State: " + province.Text);
                         App.stringBuilder.AppendLine("City: " + city.Text);

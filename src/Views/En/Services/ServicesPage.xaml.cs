@@ -41,4 +41,4 @@ namespace GalroNor.Views.En.Services
             Device.OpenUri(new Uri("http://www.homebuilder.example/construction-project-management.php"));
         } // async void OnConstructionPlan_Clicked(object sender, EventArgs e)
     } // public partial class ServicesPage : ContentPage
-} // namespace PHCalculatrice.Views.En.Services
+} // namespace GalroNor.Views.En.Services

@@ -57,7 +57,6 @@ namespace GalroNor.Views.Fn.Contact
                     {
 
                         App.stringBuilder = new StringBuilder();
-                        App.stringBuilder.Clear();
                         App.stringBuilder.AppendLine("Pays: " + country.Text);
                         App.stringBuilder.AppendLine("Province/État: " + province.Text);
                         App.stringBuilder.AppendLine("Ville: " + city.Text);
@@ -74,7 +73,7 @@ namespace GalroNor.Views.Fn.Contact
                         // Any exception from the resolved service, including a missing
                         // registration, ends up in the catch below and shows the failure alert.
                         DependencyService.Get<ISendEmail>().ContactEmail(name.Text, Phone.Text, emailAddress.Text,
-                            subject.Text, "" + App.stringBuilder);
+                            subject.Text, App.stringBuilder.ToString());
 
 
                         // The button stays disabled only while the success alert is open, which
