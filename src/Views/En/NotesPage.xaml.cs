@@ -23,7 +23,7 @@ namespace GalroNor.Views.En
 			await Navigation.PushAsync(new MainPage());
 		}
 
-		async void Results_OnClicked(object sender, EventArgs e)
+		async void Rsults_OnClicked(object sender, EventArgs e)
 		{
 			await Navigation.PushAsync(new ResultPage());
 		}

@@ -22,7 +22,7 @@ namespace GalroNor.Views.Fn
             await this.Navigation.PushAsync(new MainPageFr());
         }
 
-        private async void Results_OnClicked(object sender, EventArgs e)
+        private async void Rsults_OnClicked(object sender, EventArgs e)
         {
             await this.Navigation.PushAsync(new ResultFrPage());
         }
